@@ -6,9 +6,9 @@ using Xunit;
 public class ProgramsTest
 {
     static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
-    const string Copier = "001_part/bin/Debug/net48/税控驱动复制.exe";
-    const string Logger = "002_part/bin/Debug/net48/日志记录.exe";
-    const string Printer = "003_part/bin/Debug/net48/打印机.exe";
+    const string Copier = "税控驱动复制/bin/Debug/net48/税控驱动复制.exe";
+    const string Logger = "日志记录/bin/Debug/net48/日志记录.exe";
+    const string Printer = "打印机/bin/Debug/net48/打印机.exe";
 
     static string Run(string program, string cwd, string registry, params string[] args)
     {
@@ -55,7 +55,7 @@ public class ProgramsTest
     [Fact]
     public void LoggerWritesEntriesAtKnownLevelsOnly()
     {
-        string log = Path.Combine(Root, "002_part/bin/Debug/net48/log/daltato.log");
+        string log = Path.Combine(Root, "日志记录/bin/Debug/net48/log/daltato.log");
         if (File.Exists(log))
         {
             File.Delete(log);
