@@ -9,27 +9,27 @@ namespace 税控驱动复制
     {
         public static int GetOSBit()
         {
-            int NowSytemBit;
+            int systemBit;
             try
             {
                 string addressWidth = string.Empty;
                 System.Management.ConnectionOptions conn = new System.Management.ConnectionOptions();
-                System.Management.ManagementScope __scope = new System.Management.ManagementScope("\\\\localhost", conn);
-                System.Management.ObjectQuery __query = new System.Management.ObjectQuery("select AddressWidth from Win32_Processor");
-                System.Management.ManagementObjectSearcher __searcher = new System.Management.ManagementObjectSearcher(__scope, __query);
-                System.Management.ManagementObjectCollection __cimobjc = __searcher.Get();
-                foreach (var __item in __cimobjc)
+                System.Management.ManagementScope scope = new System.Management.ManagementScope("\\\\localhost", conn);
+                System.Management.ObjectQuery query = new System.Management.ObjectQuery("select AddressWidth from Win32_Processor");
+                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(scope, query);
+                System.Management.ManagementObjectCollection processors = searcher.Get();
+                foreach (var processor in processors)
                 {
-                    addressWidth = ((System.Management.ManagementObject)__item)["AddressWidth"].ToString();
+                    addressWidth = processor["AddressWidth"].ToString();
                 }
-                NowSytemBit = int.Parse(addressWidth);
+                systemBit = int.Parse(addressWidth);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
-                NowSytemBit = 32;
+                systemBit = 32;
             }
-            return NowSytemBit;
+            return systemBit;
         }
         static void Main(string[] args)
         {
